@@ -1,0 +1,96 @@
+using System;
+using TorraRex;
+
+namespace MultiLang
+{
+    /// <summary>
+    /// Extra video screen whose playback runs at the main position plus TimeOffset; positions
+    /// before its own start hold it paused at zero.
+    /// </summary>
+    public class SubVideoScreen : VideoScreenBase
+    {
+        public TimeSpan TimeOffset
+        {
+            get { return this.timeOffset; }
+            set
+            {
+                this.timeOffset = value;
+                // Re-seeks so the screen follows the new offset, e.g. offset 5s with playback at
+                // 10s puts the offsetted position at 15s.
+                this.OffsettedCurrentPosition = this.CurrentPosition;
+            }
+        }
+        private TimeSpan timeOffset = TimeSpan.Zero;
+
+        public TimeSpan OffsettedCurrentPosition
+        {
+            get
+            {
+                return this.CurrentPosition + this.TimeOffset;
+            }
+            set
+            {
+                this.CurrentPosition = value - this.TimeOffset;
+            }
+        }
+
+        private bool isMinusCurrentPosition = false;
+        public override TimeSpan CurrentPosition
+        {
+            get
+            {
+                return base.CurrentPosition;
+            }
+            set
+            {
+                // A target at or before zero marks the screen as waiting, pauses it and parks it
+                // at zero until the main position catches up.
+                if (value <= TimeSpan.Zero)
+                {
+                    this.isMinusCurrentPosition = true;
+                    if (this.FilterState == _FilterState.State_Running)
+                    {
+                        this.Pause();
+                    }
+                    base.CurrentPosition = TimeSpan.Zero;
+                }
+                else
+                {
+                    base.CurrentPosition = value;
+                    // Leaving the waiting state resumes playback the pause above stopped.
+                    if (this.isMinusCurrentPosition)
+                    {
+                        this.isMinusCurrentPosition = false;
+                        if (this.FilterState != _FilterState.State_Running)
+                        {
+                            this.Play();
+                        }
+                    }
+                }
+            }
+        }
+
+        public override void Play()
+        {
+            // Keeps a waiting screen paused even when every screen is told to play.
+            if (!this.isMinusCurrentPosition)
+            {
+                base.Play();
+            }
+        }
+
+        /// <summary>
+        /// Called with the main position; once position minus offset reaches zero the waiting
+        /// screen seeks there and starts.
+        /// </summary>
+        public void CheckBeMinusCurrentPosition(TimeSpan offsettedCurrentPosition)
+        {
+            // With offset 3s, a main position of 2s keeps waiting and 3s releases it.
+            if (this.isMinusCurrentPosition && offsettedCurrentPosition - this.TimeOffset >= TimeSpan.Zero)
+            {
+                this.OffsettedCurrentPosition = offsettedCurrentPosition;
+                this.Play();
+            }
+        }
+    }
+}
