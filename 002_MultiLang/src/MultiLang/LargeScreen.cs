@@ -1,4 +1,3 @@
-using Plywood;
 using System;
 using System.Drawing;
 using System.Windows.Forms;

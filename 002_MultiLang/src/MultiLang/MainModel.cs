@@ -639,28 +639,30 @@ namespace MultiLang
       var mainVideoElement = oxm.Elements("MainVideo").Select(e => e).FirstOrDefault();
       if (mainVideoElement != null)
       {
-        // メインビデオ開く
-        string filePath = Path.Combine(tmpDirectoryName, "0");
-        string url = mainVideoElement.Attribute("Url").Value;
-        this.mainVideoScreen.Open(filePath, url);
-
-        // ScreenBoundsを作る
-        string caption = mainVideoElement.Attribute("Caption").Value;
-        bool isVisible;
-        // An unreadable IsVisible value hides the panel rather than aborting the open.
-        if (!bool.TryParse(mainVideoElement.Attribute("IsVisible").Value, out isVisible))
         {
-          isVisible = false;
+          // メインビデオ開く
+          string filePath = Path.Combine(tmpDirectoryName, "0");
+          string url = mainVideoElement.Attribute("Url").Value;
+          this.mainVideoScreen.Open(filePath, url);
+
+          // ScreenBoundsを作る
+          string caption = mainVideoElement.Attribute("Caption").Value;
+          bool isVisible;
+          // An unreadable IsVisible value hides the panel rather than aborting the open.
+          if (!bool.TryParse(mainVideoElement.Attribute("IsVisible").Value, out isVisible))
+          {
+            isVisible = false;
+          }
+          Rectangle rect = (Rectangle)rectangleConverter.ConvertFromString(mainVideoElement.Attribute("Rect").Value);
+          ScreenBounds mainVideoBounds = new ScreenBounds(this.mainVideoScreen, 0, caption, isVisible, rect);
+
+          // KeyDown追加
+          mainVideoBounds.KeyDown += screen_KeyDown;
+          mainVideoBounds.VisibleChanged += screen_VisibleChanged;
+
+          // コンテナに追加
+          screensContainer.Controls.Add(mainVideoBounds);
         }
-        Rectangle rect = (Rectangle)rectangleConverter.ConvertFromString(mainVideoElement.Attribute("Rect").Value);
-        ScreenBounds mainVideoBounds = new ScreenBounds(this.mainVideoScreen, 0, caption, isVisible, rect);
-
-        // KeyDown追加
-        mainVideoBounds.KeyDown += screen_KeyDown;
-        mainVideoBounds.VisibleChanged += screen_VisibleChanged;
-
-        // コンテナに追加
-        screensContainer.Controls.Add(mainVideoBounds);
 
         // Starts at 1 because the main video already took file "0". Each later file name must
         // match its position in urlList above.

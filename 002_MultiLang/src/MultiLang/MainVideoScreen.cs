@@ -32,6 +32,14 @@ namespace MultiLang
             this.timer.Tick += this.timer_Tick;
         }
 
+        public override void Open(string fileName, string url)
+        {
+            base.Open(fileName, url);
+            // Graph events arrive at WndProc as this message.
+            var mediaEventEx = (IMediaEventEx)this.filterGraphManager;
+            mediaEventEx.SetNotifyWindow((int)this.Handle, MEDIA_COMPLETE_WINDOW_MSG, 0);
+        }
+
         private void timer_Tick(object sender, EventArgs e)
         {
             if (this.CurrentPositionUpdated != null)

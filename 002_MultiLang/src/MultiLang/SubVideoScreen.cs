@@ -9,6 +9,12 @@ namespace MultiLang
     /// </summary>
     public class SubVideoScreen : VideoScreenBase
     {
+        public void Open(string fileName, string url, TimeSpan timeOffset)
+        {
+            base.Open(fileName, url);
+            this.TimeOffset = timeOffset;
+        }
+
         public TimeSpan TimeOffset
         {
             get { return this.timeOffset; }

@@ -1,5 +1,3 @@
-using DxDShowLib;
-using Plywood;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

@@ -14,6 +14,10 @@ namespace MultiLang
         /// ソースとターゲットが接続していないことを示す HRESULT コード
         /// </summary>
         protected const int VFW_E_NOT_CONNECTED = -2147220983;
+        /// <summary>
+        /// ウインドウを持たずにコントロールへ描画する VMR-9 のモード
+        /// </summary>
+        protected const uint VMR9MODE_WINDOWLESS = 2;
 
         /// <summary>
         /// DirectShow のフレームワーク
@@ -155,6 +159,48 @@ namespace MultiLang
                 // Only the current position moves. The stop position is left unchanged.
                 mediaSeeking.SetPositions(ref newCurrentPosition, (uint)PositionFlags.Absolute, ref newRightPosition, (uint)PositionFlags.NoChange);
             }
+        }
+
+        /// <summary>
+        /// ファイルを開く
+        /// </summary>
+        /// <param name="fileName">開くファイル名</param>
+        /// <param name="url">ファイルの元の URL</param>
+        public virtual void Open(string fileName, string url)
+        {
+            // 開いているファイルを閉じる
+            Close();
+
+            // The renderer draws into this control, and must be in that mode before the file is
+            // rendered onto it.
+            filterGraphManager = new TorraRex.FilterGraphManager();
+            vmr = new TorraRex.VideoMixingRendererFilter9();
+            ((TorraRex.IVMRFilterConfig9)vmr).SetRenderingMode(VMR9MODE_WINDOWLESS);
+            var windowlessControl = (TorraRex.IVMRWindowlessControl9)vmr;
+            windowlessControl.SetVideoClippingWindow(this.Handle);
+            ((TorraRex.IFilterGraph)filterGraphManager).AddFilter((TorraRex.IBaseFilter)vmr, "Video Mixing Renderer 9");
+            ((TorraRex.IMediaControl)filterGraphManager).RenderFile(fileName);
+
+            // 映像の無いファイルではレンダラがつながらない
+            try
+            {
+                int videoSizeWidth, videoSizeHeight, aspectRatioSizeWidth, aspectRatioSizeHeight;
+                windowlessControl.GetNativeVideoSize(out videoSizeWidth, out videoSizeHeight, out aspectRatioSizeWidth, out aspectRatioSizeHeight);
+                hasVideo = true;
+            }
+            catch (COMException e)
+            {
+                if (e.ErrorCode != VFW_E_NOT_CONNECTED)
+                {
+                    throw;
+                }
+                hasVideo = false;
+            }
+            openedFileName = fileName;
+            openedUrl = url;
+
+            // ビデオのサイズを設定する
+            SetVideoSize();
         }
 
         public override void Close()
@@ -308,5 +354,14 @@ namespace MultiLang
             // 画面描画をする
             Invalidate();
         }
+    }
+
+    /// <summary>
+    /// DirectShow の SetPositions で位置をどう読むかのフラグ
+    /// </summary>
+    public enum PositionFlags
+    {
+        NoChange = 0,
+        Absolute = 1
     }
 }

@@ -23,6 +23,12 @@ namespace TorraRex
         /// </summary>
         [DispId(1610743811)]
         void GetState([In] int msTimeout, out int pfs);
+
+        /// <summary>
+        /// Builds the graph that plays the file, joining it to the filters already added.
+        /// </summary>
+        [DispId(1610743812)]
+        void RenderFile([In, MarshalAs(UnmanagedType.BStr)] string strFilename);
     }
 
 }

@@ -16,6 +16,10 @@ namespace TorraRex
         /// Maps a source rectangle of the video to a destination rectangle in the window.
         /// </summary>
         void SetVideoPosition([In] ref tagRECT lpSRCRect, [In] ref tagRECT lpDSTRect);
+        /// <summary>
+        /// The window the video is drawn into.
+        /// </summary>
+        void SetVideoClippingWindow([In] IntPtr hwnd);
     }
 
     /// <summary>
