@@ -410,12 +410,15 @@ namespace MultiLang
       if (removeScreen != null)
       {
         // Each panel holds its screen as its first child. The screen is closed and detached before
-        // the panel is removed, so its player and key handler are released.
+        // the panel is removed, so its player and key handler are released, and it leaves the
+        // lists that playback and saving walk.
         ScreenBase removeVideoScreen = removeScreen.Controls[0] as ScreenBase;
         if (removeVideoScreen != null)
         {
           removeVideoScreen.KeyDown -= screen_KeyDown;
           removeVideoScreen.Close();
+          subVideoScreens.Remove(removeVideoScreen as SubVideoScreen);
+          subtitleScreens.Remove(removeVideoScreen as SubtitleScreen);
           removeVideoScreen = null;
         }
         removeScreen.Controls.Clear();
