@@ -1,0 +1,220 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Xml;
+using System.Xml.Linq;
+using System.Windows.Forms;
+using Xunit;
+
+namespace MultiLang.Tests
+{
+    /// <summary>
+    /// The player's and the editor's jobs, through MainModel and MainViewModel over a shown
+    /// container, with the DirectShow stand-in behind the video screens.
+    /// </summary>
+    public class MediaTests : IDisposable
+    {
+        const int Stopped = 0, Paused = 1, Running = 2;
+
+        readonly Host host = new Host();
+        MainModel model;
+        MainViewModel viewModel;
+
+        public void Dispose()
+        {
+            if (this.model != null)
+            {
+                this.model.Dispose();
+            }
+            if (this.viewModel != null)
+            {
+                this.viewModel.DisposeCommand.Execute();
+            }
+            this.host.Dispose();
+        }
+
+        /// <summary>
+        /// A plain project saved from a container twice the size of the host's.
+        /// </summary>
+        static string Project(string name)
+        {
+            var path = Ui.Temp(name);
+            new XDocument(new XElement("Oxm", new XAttribute("NativeContainerSize", "1600,1200"),
+                new XElement("MainVideo", new XAttribute("Caption", "Main"), new XAttribute("Url", Ui.Url("main.mp4")),
+                    new XAttribute("IsVisible", "True"), new XAttribute("Rect", "0,0,800,450")),
+                new XElement("Video", new XAttribute("Caption", "Video"), new XAttribute("Url", Ui.Url("sub.mp4")),
+                    new XAttribute("IsVisible", "False"), new XAttribute("Rect", "800,0,800,600"), new XAttribute("Offset", "0:00:01")),
+                new XElement("Subtitle", new XAttribute("Caption", "Subtitle"), new XAttribute("Url", Ui.Url("subtitles.xml")),
+                    new XAttribute("IsVisible", "True"), new XAttribute("Rect", "0,900,1600,300"), new XAttribute("Offset", "0:00:00")))).Save(path);
+            return path;
+        }
+
+        MainModel Open(string name)
+        {
+            this.model = new MainModel(this.host.Container);
+            Assert.True(this.model.OpenOxm(Project(name), false));
+            return this.model;
+        }
+
+        [Fact]
+        public void OpenPlacesEveryScreenAtItsScaledDefault()
+        {
+            var model = this.Open("open.oxm");
+
+            Assert.Equal(new[] { "Main", "Video", "Subtitle" }, model.ScreenCaptions);
+            Assert.False(model.ScreenVisibles["Video"]);
+            Assert.Equal(TimeSpan.FromSeconds(4), model.Duration);
+            Assert.Equal(new Rectangle(0, 0, 400, 225), this.host.Panel("Main").Bounds);
+            Assert.Equal(new Rectangle(0, 450, 800, 150), this.host.Panel("Subtitle").Bounds);
+            Assert.Equal(TimeSpan.FromSeconds(1), this.host.Screen<SubVideoScreen>("Video").TimeOffset);
+        }
+
+        [Fact]
+        public void SpacePlaysAndPausesEveryScreenAndReturnGoesBackToTheStart()
+        {
+            var model = this.Open("play.oxm");
+            var video = this.host.Screen<SubVideoScreen>("Video");
+            var subtitle = this.host.Screen<SubtitleScreen>("Subtitle");
+
+            this.host.Container.Press(Keys.Space);
+            Assert.True(model.IsPlaying);
+            Assert.True(Ui.Until(() => model.CurrentPosition > TimeSpan.FromSeconds(0.5), 3));
+            // The extra video waits at its start until the main video reaches its offset.
+            Assert.NotEqual(Running, Ui.State(video));
+            Assert.Equal(TimeSpan.Zero, video.CurrentPosition);
+            Assert.Equal("one", Ui.PageText(subtitle));
+
+            Assert.True(Ui.Until(() => Ui.State(video) == Running, 3));
+            Assert.Equal("two", Ui.PageText(subtitle));
+
+            this.host.Container.Press(Keys.Space);
+            Assert.False(model.IsPlaying);
+            Assert.Equal(Paused, Ui.State(video));
+            var paused = model.CurrentPosition;
+            Ui.Until(() => false, 0.2);
+            Assert.Equal(paused, model.CurrentPosition);
+
+            model.CurrentPosition = TimeSpan.Zero;
+            Assert.Equal(TimeSpan.Zero, model.CurrentPosition);
+            Assert.Equal(TimeSpan.Zero, video.CurrentPosition);
+            Assert.Equal("one", Ui.PageText(subtitle));
+        }
+
+        [Fact]
+        public void TheEndOfTheMainVideoStopsPlayback()
+        {
+            var model = this.Open("end.oxm");
+            model.CurrentPosition = model.Duration - TimeSpan.FromSeconds(0.3);
+            model.Play();
+
+            Assert.True(Ui.Until(() => !model.IsPlaying, 3));
+            Assert.Equal(TimeSpan.Zero, model.CurrentPosition);
+            Assert.Equal(Stopped, Ui.State(this.host.Screen<SubVideoScreen>("Video")));
+        }
+
+        [Fact]
+        public void SaveAsWritesAnEncryptedProjectThatOpensToTheSameScreens()
+        {
+            var model = this.Open("save.oxm");
+            this.host.Screen<SubtitleScreen>("Subtitle").TimeOffset = TimeSpan.FromMilliseconds(-1500);
+            var saved = Ui.Temp("saved.oxm");
+            model.SaveOxm(saved);
+
+            Assert.ThrowsAny<XmlException>(() => XDocument.Load(saved));
+            Assert.True(model.OpenOxm(saved, false));
+            Assert.Equal(new[] { "Main", "Video", "Subtitle" }, model.ScreenCaptions);
+            Assert.Equal(TimeSpan.FromSeconds(1), this.host.Screen<SubVideoScreen>("Video").TimeOffset);
+            Assert.Equal(TimeSpan.FromMilliseconds(-1500), this.host.Screen<SubtitleScreen>("Subtitle").TimeOffset);
+        }
+
+        [Fact]
+        public void ExitKeepsTheLayoutForTheNextOpenUntilItIsReset()
+        {
+            var project = Project("layout.oxm");
+            this.model = new MainModel(this.host.Container);
+            this.model.OpenOxm(project, true);
+            this.host.Panel("Main").Location = new Point(30, 40);
+            this.model.SwitchScreenVisible("Subtitle");
+
+            this.model.Dispose();
+            var temp = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "QUADENO", "oxmtmp");
+            Assert.Empty(Directory.GetFiles(temp));
+
+            this.model = new MainModel(this.host.Container);
+            this.model.OpenOxm(project, true);
+            Assert.Equal(new Point(30, 40), this.host.Panel("Main").Location);
+            Assert.False(this.model.ScreenVisibles["Subtitle"]);
+
+            this.model.InitializeLayout();
+            Assert.Equal(new Point(0, 0), this.host.Panel("Main").Location);
+            Assert.True(this.model.ScreenVisibles["Subtitle"]);
+        }
+
+        [Fact]
+        public void RemovedRenamedAndShiftedScreensAreSavedSo()
+        {
+            var model = this.Open("edit.oxm");
+            model.RemoveScreen("Subtitle");
+            Ui.Answer<CaptionForm>(f =>
+            {
+                Ui.Find<TextBox>(f, "captionTextBox").Text = "Extra";
+                Ui.Find<Button>(f, "okButton").PerformClick();
+            });
+            model.ChangeCaption("Video");
+            Ui.Answer<TimeOffsetForm>(f =>
+            {
+                Ui.Find<NumericUpDown>(f, "newSecondsNumericUpDown").Value = 2;
+                Ui.Find<RadioButton>(f, "newMinusRadioButton").Checked = true;
+                Ui.Find<Button>(f, "okButton").PerformClick();
+            });
+            model.ChangeTimeOffset("Extra");
+            Assert.Equal(TimeSpan.FromSeconds(-2), this.host.Screen<SubVideoScreen>("Extra").TimeOffset);
+
+            var saved = Ui.Temp("edited.oxm");
+            model.SaveOxm(saved);
+            model.OpenOxm(saved, false);
+            Assert.Equal(new[] { "Main", "Extra" }, model.ScreenCaptions);
+            Assert.Equal(TimeSpan.FromSeconds(-2), this.host.Screen<SubVideoScreen>("Extra").TimeOffset);
+        }
+
+        MainViewModel NewProject()
+        {
+            this.viewModel = new MainViewModel(this.host.Container, true);
+            Ui.Answer<AddScreenForm>(f => Ui.Fill(f, Ui.Url("main.mp4"), "Main"));
+            this.viewModel.CreateNewCommand.Execute();
+            return this.viewModel;
+        }
+
+        [Fact]
+        public void NewProjectTakesAVideoAndASubtitleSizedFromTheMainVideo()
+        {
+            var viewModel = this.NewProject();
+            Assert.True(viewModel.IsOpened);
+            Assert.Equal(TimeSpan.FromSeconds(4), viewModel.Duration);
+            Ui.Answer<AddScreenForm>(f => Ui.Fill(f, Ui.Url("sub.mp4"), "Video"));
+            viewModel.AddVideoScreenCommand.Execute();
+            Ui.Answer<AddScreenForm>(f => Ui.Fill(f, Ui.Url("subtitles.xml"), "Subtitle"));
+            viewModel.AddSubtitleScreenCommand.Execute();
+
+            Assert.Equal(new[] { "Main", "Video", "Subtitle" }, viewModel.ScreenCaptions);
+            var grip = ScreenBounds.GripWidth;
+            Assert.Equal(new Rectangle((800 - 160 - grip) / 2, (600 - 90 - grip) / 2, 160 + grip, 90 + grip), this.host.Panel("Main").Bounds);
+            Assert.Equal(new Size(48 + grip, 36 + grip), this.host.Panel("Video").Size);
+            Assert.Equal(new Size(160 + grip, (160 + grip) * 3 / 16), this.host.Panel("Subtitle").Size);
+        }
+
+        [Fact]
+        public void VolumeAndMuteReachTheMainVideo()
+        {
+            var viewModel = this.NewProject();
+            var main = this.host.Screen<MainVideoScreen>("Main");
+
+            viewModel.Volume = 0.5;
+            Assert.Equal(0.5, main.Volume, 2);
+            viewModel.MuteCommand.Execute();
+            Assert.Equal(0, main.Volume, 4);
+            viewModel.MuteCommand.Execute();
+            Assert.Equal(0.5, main.Volume, 2);
+        }
+    }
+}
