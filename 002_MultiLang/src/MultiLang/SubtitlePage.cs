@@ -200,6 +200,7 @@ namespace MultiLang
         {
           inlineFadeIn();
           ruby = int.Parse(rubyMatch.Groups[1].Value);
+          text.IsRuby = ruby == 2;
           switch (ruby)
           {
             case 0:
