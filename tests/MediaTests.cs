@@ -177,6 +177,12 @@ namespace MultiLang.Tests
             Assert.Equal(TimeSpan.FromSeconds(-2), this.host.Screen<SubVideoScreen>("Extra").TimeOffset);
         }
 
+        [Fact]
+        public void KeepAwakeReachesTheSystemCalls()
+        {
+            SleepPreventer.Prevent();
+        }
+
         MainViewModel NewProject()
         {
             this.viewModel = new MainViewModel(this.host.Container, true);
