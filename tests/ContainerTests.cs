@@ -1,34 +1,54 @@
+using System;
 using System.Drawing;
+using System.Windows.Forms;
 using Xunit;
 
 namespace MultiLang.Tests
 {
-    public class ContainerTests
+    public class ContainerTests : IDisposable
     {
-        readonly TestContainer container = new TestContainer { Size = new Size(800, 600) };
+        readonly Host host = new Host();
         readonly ScreenBounds panel = new ScreenBounds(new SubVideoScreen(), 0, "Main", true, Rectangle.Empty);
 
         public ContainerTests()
         {
             this.panel.Bounds = new Rectangle(100, 100, 200, 150);
-            this.container.Controls.Add(this.panel);
+            this.host.Container.Controls.Add(this.panel);
+        }
+
+        public void Dispose()
+        {
+            this.host.Dispose();
         }
 
         [Fact]
         public void DraggingTheMiddleMovesAPanelAndAnEdgeResizesItDownToTheMinimum()
         {
-            this.container.Drag(new Point(200, 175), new Point(230, 195));
+            this.host.Container.Drag(new Point(200, 175), new Point(230, 195));
             Assert.Equal(new Rectangle(130, 120, 200, 150), this.panel.Bounds);
 
             // The right edge, dragged past the left one.
-            this.container.Drag(new Point(325, 195), new Point(75, 195));
+            this.host.Container.Drag(new Point(325, 195), new Point(75, 195));
             Assert.Equal(new Rectangle(130, 120, ScreenBounds.MinWidth, 150), this.panel.Bounds);
+        }
+
+        [Fact]
+        public void HoverShowsWhatADragWouldDo()
+        {
+            this.host.Container.Hover(new Point(200, 175));
+            Assert.Equal(Cursors.SizeAll, this.host.Container.Cursor);
+            Assert.True(this.panel.IsMouseOver);
+            this.host.Container.Hover(new Point(295, 105));
+            Assert.Equal(Cursors.SizeNESW, this.host.Container.Cursor);
+            this.host.Container.Hover(new Point(50, 50));
+            Assert.Equal(Cursors.Arrow, this.host.Container.Cursor);
+            Assert.False(this.panel.IsMouseOver);
         }
 
         [Fact]
         public void ResizingTheContainerScalesItsPanels()
         {
-            this.container.Size = new Size(400, 300);
+            this.host.Form.ClientSize = new Size(400, 300);
             Assert.Equal(new Rectangle(50, 50, 100, 75), this.panel.Bounds);
         }
     }

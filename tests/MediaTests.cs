@@ -183,6 +183,20 @@ namespace MultiLang.Tests
             SleepPreventer.Prevent();
         }
 
+        [Fact]
+        public void VersionInformationShowsInItsOwnBox()
+        {
+            this.viewModel = new MainViewModel(this.host.Container, true);
+            var shown = false;
+            Ui.Answer<Form>("バージョン情報", f =>
+            {
+                shown = true;
+                f.Close();
+            });
+            this.viewModel.ShowVersionInfoCommand.Execute();
+            Assert.True(shown);
+        }
+
         MainViewModel NewProject()
         {
             this.viewModel = new MainViewModel(this.host.Container, true);

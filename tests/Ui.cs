@@ -51,14 +51,20 @@ namespace MultiLang.Tests
         }
 
         /// <summary>
-        /// Answers the next dialog of type T once it shows, from inside its modal loop.
+        /// Answers the next dialog of type T, with that title if one is given, once it shows,
+        /// from inside its modal loop.
         /// </summary>
         public static void Answer<T>(Action<T> answer) where T : Form
+        {
+            Answer<T>(null, answer);
+        }
+
+        public static void Answer<T>(string title, Action<T> answer) where T : Form
         {
             var timer = new System.Windows.Forms.Timer { Interval = 50 };
             timer.Tick += (sender, e) =>
             {
-                var form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                var form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && (title == null || f.Text == title));
                 if (form != null)
                 {
                     timer.Dispose();
@@ -108,6 +114,11 @@ namespace MultiLang.Tests
         public void Press(Keys key)
         {
             this.OnKeyDown(new KeyEventArgs(key));
+        }
+
+        public void Hover(Point at)
+        {
+            this.OnMouseMove(new MouseEventArgs(MouseButtons.None, 0, at.X, at.Y, 0));
         }
 
         public void Drag(Point from, Point to)
