@@ -181,11 +181,10 @@ namespace MultiLang
             ((TorraRex.IFilterGraph)filterGraphManager).AddFilter((TorraRex.IBaseFilter)vmr, "Video Mixing Renderer 9");
             ((TorraRex.IMediaControl)filterGraphManager).RenderFile(fileName);
 
-            // 映像の無いファイルではレンダラがつながらない
+            // 映像の無いファイルではレンダラがつながらず、その大きさを読めない
             try
             {
-                int videoSizeWidth, videoSizeHeight, aspectRatioSizeWidth, aspectRatioSizeHeight;
-                windowlessControl.GetNativeVideoSize(out videoSizeWidth, out videoSizeHeight, out aspectRatioSizeWidth, out aspectRatioSizeHeight);
+                Size videoSize = NativeVideoSize;
                 hasVideo = true;
             }
             catch (COMException e)
