@@ -10,7 +10,9 @@
  *
  * Each interface is a vtable in the slot order in which Mono calls the TorraRex declarations:
  * IUnknown's three slots, then IDispatch's four for the dual interfaces, then the declared
- * members in order.
+ * members in order. The declarations follow DirectShow's own slots, with a _VtblGap<n>_<count>
+ * member for each run of skipped ones; the .NET Framework reserves <count> slots for it, but
+ * Mono counts it as one, so each gap here is a single GAP entry.
  */
 #include <stdint.h>
 #include <stdio.h>
@@ -119,7 +121,7 @@ static uint32_t release(face *f)
     return refs;
 }
 
-/* IDispatch's slots of the dual interfaces: nothing calls them by name. */
+/* IDispatch's slots of the dual interfaces and the gaps: nothing calls them by name. */
 static HRESULT not_implemented(void)
 {
     return E_NOTIMPL;
@@ -127,6 +129,7 @@ static HRESULT not_implemented(void)
 
 #define IUNKNOWN_SLOTS (void *)query_interface, (void *)add_ref, (void *)release
 #define IDISPATCH_SLOTS (void *)not_implemented, (void *)not_implemented, (void *)not_implemented, (void *)not_implemented
+#define GAP (void *)not_implemented
 
 /* The VMR-9: IUnknown, IBaseFilter, IVMRFilterConfig9, IVMRWindowlessControl9 */
 
@@ -163,8 +166,8 @@ static HRESULT set_video_clipping_window(face *f, void *window)
 }
 
 static void *vmr_unknown_vtbl[] = { IUNKNOWN_SLOTS };
-static void *vmr_config_vtbl[] = { IUNKNOWN_SLOTS, (void *)set_rendering_mode };
-static void *vmr_windowless_vtbl[] = { IUNKNOWN_SLOTS, (void *)get_native_video_size, (void *)set_video_position, (void *)set_video_clipping_window };
+static void *vmr_config_vtbl[] = { IUNKNOWN_SLOTS, GAP, (void *)set_rendering_mode };
+static void *vmr_windowless_vtbl[] = { IUNKNOWN_SLOTS, (void *)get_native_video_size, GAP, (void *)set_video_position, GAP, (void *)set_video_clipping_window };
 
 static face *vmr_find(object *self, const char *iid)
 {
@@ -484,9 +487,9 @@ static HRESULT set_notify_window(face *f, int32_t window, int32_t message, int32
 
 static void *graph_unknown_vtbl[] = { IUNKNOWN_SLOTS, (void *)add_filter };
 static void *graph_control_vtbl[] = { IUNKNOWN_SLOTS, IDISPATCH_SLOTS, (void *)run, (void *)pause_graph, (void *)stop, (void *)get_state, (void *)render_file };
-static void *graph_seeking_vtbl[] = { IUNKNOWN_SLOTS, (void *)get_duration, (void *)get_current_position, (void *)set_positions };
-static void *graph_audio_vtbl[] = { IUNKNOWN_SLOTS, IDISPATCH_SLOTS, (void *)get_volume, (void *)put_volume };
-static void *graph_events_vtbl[] = { IUNKNOWN_SLOTS, IDISPATCH_SLOTS, (void *)get_event, (void *)free_event_params, (void *)set_notify_window };
+static void *graph_seeking_vtbl[] = { IUNKNOWN_SLOTS, GAP, (void *)get_duration, GAP, (void *)get_current_position, GAP, (void *)set_positions };
+static void *graph_audio_vtbl[] = { IUNKNOWN_SLOTS, IDISPATCH_SLOTS, (void *)put_volume, (void *)get_volume };
+static void *graph_events_vtbl[] = { IUNKNOWN_SLOTS, IDISPATCH_SLOTS, GAP, (void *)get_event, GAP, (void *)free_event_params, (void *)set_notify_window };
 
 static face *graph_find(object *self, const char *iid)
 {

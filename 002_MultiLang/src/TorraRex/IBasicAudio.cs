@@ -10,15 +10,16 @@ namespace TorraRex
     public interface IBasicAudio
     {
         /// <summary>
-        /// In DirectShow volume runs from -10000, silent, to 0, full.
+        /// In DirectShow volume runs from -10000, silent, to 0, full. The native vtable has put_Volume
+        /// before get_Volume, and the accessors take their slots in the order they are written.
         /// </summary>
         int Volume
         {
             [DispId(1610743808)]
-            get;
-            [DispId(1610743808)]
             [param: In]
             set;
+            [DispId(1610743808)]
+            get;
         }
     }
 
