@@ -86,6 +86,11 @@ namespace MultiLang.Tests
 
             Assert.True(Ui.Until(() => Ui.State(video) == Running, 3));
             Assert.Equal("two", Ui.PageText(subtitle));
+            // Seeks before its start and past it again while playing make it wait, then go on.
+            model.CurrentPosition = TimeSpan.FromSeconds(0.5);
+            Assert.Equal(Paused, Ui.State(video));
+            model.CurrentPosition = TimeSpan.FromSeconds(2);
+            Assert.Equal(Running, Ui.State(video));
 
             this.host.Container.Press(Keys.Space);
             Assert.False(model.IsPlaying);
@@ -98,18 +103,60 @@ namespace MultiLang.Tests
             Assert.Equal(TimeSpan.Zero, model.CurrentPosition);
             Assert.Equal(TimeSpan.Zero, video.CurrentPosition);
             Assert.Equal("one", Ui.PageText(subtitle));
+
+            // A seek past its start while paused leaves the waiting extra video paused till play.
+            model.CurrentPosition = TimeSpan.FromSeconds(2);
+            Assert.Equal(Paused, Ui.State(video));
+            Assert.Equal(TimeSpan.FromSeconds(1), video.CurrentPosition);
+            this.host.Container.Press(Keys.Space);
+            Assert.Equal(Running, Ui.State(video));
         }
 
         [Fact]
         public void TheEndOfTheMainVideoStopsPlayback()
         {
             var model = this.Open("end.oxm");
+            var video = this.host.Screen<SubVideoScreen>("Video");
+            video.TimeOffset = TimeSpan.FromSeconds(-1);
             model.CurrentPosition = model.Duration - TimeSpan.FromSeconds(0.3);
             model.Play();
 
             Assert.True(Ui.Until(() => !model.IsPlaying, 3));
             Assert.Equal(TimeSpan.Zero, model.CurrentPosition);
-            Assert.Equal(Stopped, Ui.State(this.host.Screen<SubVideoScreen>("Video")));
+            Assert.Equal(Stopped, Ui.State(video));
+            // Return to start puts the extra video ahead of its own start, still stopped.
+            model.CurrentPosition = TimeSpan.Zero;
+            Assert.Equal(Stopped, Ui.State(video));
+        }
+
+        /// <summary>
+        /// Sets a screen's offset in whole seconds through TimeOffsetForm, as the editor does.
+        /// </summary>
+        void Shift(string caption, int seconds)
+        {
+            Ui.Answer<TimeOffsetForm>(f =>
+            {
+                Ui.Find<NumericUpDown>(f, "newSecondsNumericUpDown").Value = seconds;
+                Ui.Find<RadioButton>(f, "newPlusRadioButton").Checked = true;
+                Ui.Find<Button>(f, "okButton").PerformClick();
+            });
+            this.model.ChangeTimeOffset(caption);
+        }
+
+        [Fact]
+        public void AChangedOffsetKeepsTheScreenInStepWithTheMainVideo()
+        {
+            var model = this.Open("offset.oxm");
+            var video = this.host.Screen<SubVideoScreen>("Video");
+            var subtitle = this.host.Screen<SubtitleScreen>("Subtitle");
+            this.Shift("Subtitle", 1);
+            model.CurrentPosition = TimeSpan.FromSeconds(3);
+
+            this.Shift("Video", 2);
+            this.Shift("Subtitle", 2);
+            Assert.Equal(TimeSpan.FromSeconds(1), video.CurrentPosition);
+            Assert.NotEqual(Running, Ui.State(video));
+            Assert.Equal(TimeSpan.FromSeconds(1), subtitle.CurrentPosition);
         }
 
         [Fact]

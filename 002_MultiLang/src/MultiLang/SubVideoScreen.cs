@@ -20,10 +20,11 @@ namespace MultiLang
             get { return this.timeOffset; }
             set
             {
+                // Re-seeks so the screen follows the new offset at the same main position, e.g.
+                // offset 5s with the main video at 10s puts the screen at 5s.
+                var offsettedCurrentPosition = this.OffsettedCurrentPosition;
                 this.timeOffset = value;
-                // Re-seeks so the screen follows the new offset, e.g. offset 5s with playback at
-                // 10s puts the offsetted position at 15s.
-                this.OffsettedCurrentPosition = this.CurrentPosition;
+                this.OffsettedCurrentPosition = offsettedCurrentPosition;
             }
         }
         private TimeSpan timeOffset = TimeSpan.Zero;
@@ -41,6 +42,10 @@ namespace MultiLang
         }
 
         private bool isMinusCurrentPosition = false;
+        /// <summary>
+        /// Set by Play and cleared by Pause and Stop, which the main video hands on to this screen.
+        /// </summary>
+        private bool isPlaying = false;
         public override TimeSpan CurrentPosition
         {
             get
@@ -50,24 +55,24 @@ namespace MultiLang
             set
             {
                 // A target at or before zero marks the screen as waiting, pauses it and parks it
-                // at zero until the main position catches up.
+                // at zero until the main position catches up; base.Pause leaves isPlaying as it is.
                 if (value <= TimeSpan.Zero)
                 {
                     this.isMinusCurrentPosition = true;
                     if (this.FilterState == _FilterState.State_Running)
                     {
-                        this.Pause();
+                        base.Pause();
                     }
                     base.CurrentPosition = TimeSpan.Zero;
                 }
                 else
                 {
                     base.CurrentPosition = value;
-                    // Leaving the waiting state resumes playback the pause above stopped.
+                    // Leaving the waiting state starts the screen only while the main video plays.
                     if (this.isMinusCurrentPosition)
                     {
                         this.isMinusCurrentPosition = false;
-                        if (this.FilterState != _FilterState.State_Running)
+                        if (this.isPlaying && this.FilterState != _FilterState.State_Running)
                         {
                             this.Play();
                         }
@@ -78,11 +83,24 @@ namespace MultiLang
 
         public override void Play()
         {
+            this.isPlaying = true;
             // Keeps a waiting screen paused even when every screen is told to play.
             if (!this.isMinusCurrentPosition)
             {
                 base.Play();
             }
+        }
+
+        public override void Pause()
+        {
+            this.isPlaying = false;
+            base.Pause();
+        }
+
+        public override void Stop()
+        {
+            this.isPlaying = false;
+            base.Stop();
         }
 
         /// <summary>

@@ -65,15 +65,17 @@ namespace MultiLang
             }
         }
         /// <summary>
-        /// Setting the offset keeps CurrentPosition as it is and redraws.
+        /// Setting the offset keeps OffsettedCurrentPosition, the main position, as it is and
+        /// redraws.
         /// </summary>
         public TimeSpan TimeOffset
         {
             get { return this.timeOffset; }
             set
             {
+                var offsettedCurrentPosition = OffsettedCurrentPosition;
                 this.timeOffset = value;
-                this.OffsettedCurrentPosition = CurrentPosition;
+                this.OffsettedCurrentPosition = offsettedCurrentPosition;
             }
         }
         /// <summary>
