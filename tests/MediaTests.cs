@@ -1,6 +1,9 @@
 using System;
 using System.Drawing;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
 using System.Xml;
 using System.Xml.Linq;
 using System.Windows.Forms;
@@ -183,6 +186,16 @@ namespace MultiLang.Tests
             this.host.Panel("Main").Location = new Point(30, 40);
             this.model.SwitchScreenVisible("Subtitle");
 
+            // Opening another project whose download is cancelled keeps this layout all the same.
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var stalled = Ui.Temp("stalled.oxm");
+            new XDocument(new XElement("Oxm", new XAttribute("NativeContainerSize", "800,600"), new XElement("MainVideo",
+                new XAttribute("Url", "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/main.mp4")))).Save(stalled);
+            Ui.Answer<DownloadProgressForm>(f => Ui.Find<Button>(f, "cancelButton").PerformClick());
+            Assert.False(this.model.OpenOxm(stalled, true));
+            listener.Stop();
+
             this.model.Dispose();
             var temp = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "QUADENO", "oxmtmp");
             Assert.Empty(Directory.GetFiles(temp));
@@ -228,6 +241,10 @@ namespace MultiLang.Tests
         public void KeepAwakeReachesTheSystemCalls()
         {
             SleepPreventer.Prevent();
+            // Each call answers with the state set before it, so this one tells the last Prevent set.
+            var set = typeof(SleepPreventer).GetMethod("SetThreadExecutionState", BindingFlags.NonPublic | BindingFlags.Static);
+            var continuous = Enum.ToObject(set.GetParameters()[0].ParameterType, 0x80000000u);
+            Assert.Equal(2u, Convert.ToUInt32(set.Invoke(null, new[] { continuous })));
         }
 
         [Fact]
@@ -262,6 +279,8 @@ namespace MultiLang.Tests
             viewModel.AddVideoScreenCommand.Execute();
             Ui.Answer<AddScreenForm>(f => Ui.Fill(f, Ui.Url("subtitles.xml"), "Subtitle"));
             viewModel.AddSubtitleScreenCommand.Execute();
+            // Reset layout puts each panel back where it was made, in the container as it is.
+            viewModel.InitializeLayoutCommand.Execute();
 
             Assert.Equal(new[] { "Main", "Video", "Subtitle" }, viewModel.ScreenCaptions);
             var grip = ScreenBounds.GripWidth;
@@ -279,6 +298,10 @@ namespace MultiLang.Tests
             viewModel.Volume = 0.5;
             Assert.Equal(0.5, main.Volume, 2);
             viewModel.MuteCommand.Execute();
+            Assert.Equal(0, main.Volume, 4);
+            // A new project's graph takes the volume and the mute the control bar holds.
+            Ui.Answer<AddScreenForm>(f => Ui.Fill(f, Ui.Url("main.mp4"), "Main"));
+            viewModel.CreateNewCommand.Execute();
             Assert.Equal(0, main.Volume, 4);
             viewModel.MuteCommand.Execute();
             Assert.Equal(0.5, main.Volume, 2);

@@ -135,6 +135,8 @@ namespace MultiLang
           }
         }
         setting.Save(settingFileName);
+        // Once its layout is saved the model holds no project, so a second Dispose saves nothing.
+        this.openedFileName = null;
       }
       mainVideoScreen.Stop();
       mainVideoScreen.Close();
@@ -257,6 +259,8 @@ namespace MultiLang
 
       // An empty name, rather than null, marks a project that exists but has not been saved yet.
       openedFileName = String.Empty;
+      // InitializeLayout scales the default rectangles from the container they were made for.
+      nativeContainerSize = screensContainer.Size;
 
       // PropertyChanged
       this.OnPropertyChanged("ScreenCaptions");

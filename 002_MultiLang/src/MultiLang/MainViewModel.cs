@@ -49,6 +49,7 @@ namespace MultiLang
                             this.IsOpened = true;
                             this.CurrentPosition = TimeSpan.Zero;
                             this.Duration = this.model.Duration;
+                            this.model.Volume = this.IsMuted ? 0d : this.Volume;
                         }
                         else
                         {
@@ -119,6 +120,7 @@ namespace MultiLang
                             this.IsOpened = true;
                             this.CurrentPosition = TimeSpan.Zero;
                             this.Duration = this.model.Duration;
+                            this.model.Volume = this.IsMuted ? 0d : this.Volume;
                         }
                         else
                         {
