@@ -133,14 +133,15 @@ namespace MultiLang.Tests
         }
 
         /// <summary>
-        /// Sets a screen's offset in whole seconds through TimeOffsetForm, as the editor does.
+        /// Sets a screen's offset in whole seconds, with its sign, through TimeOffsetForm, as the
+        /// editor does.
         /// </summary>
         void Shift(string caption, int seconds)
         {
             Ui.Answer<TimeOffsetForm>(f =>
             {
-                Ui.Find<NumericUpDown>(f, "newSecondsNumericUpDown").Value = seconds;
-                Ui.Find<RadioButton>(f, "newPlusRadioButton").Checked = true;
+                Ui.Find<NumericUpDown>(f, "newSecondsNumericUpDown").Value = Math.Abs(seconds);
+                Ui.Find<RadioButton>(f, seconds < 0 ? "newMinusRadioButton" : "newPlusRadioButton").Checked = true;
                 Ui.Find<Button>(f, "okButton").PerformClick();
             });
             this.model.ChangeTimeOffset(caption);
@@ -221,13 +222,7 @@ namespace MultiLang.Tests
                 Ui.Find<Button>(f, "okButton").PerformClick();
             });
             model.ChangeCaption("Video");
-            Ui.Answer<TimeOffsetForm>(f =>
-            {
-                Ui.Find<NumericUpDown>(f, "newSecondsNumericUpDown").Value = 2;
-                Ui.Find<RadioButton>(f, "newMinusRadioButton").Checked = true;
-                Ui.Find<Button>(f, "okButton").PerformClick();
-            });
-            model.ChangeTimeOffset("Extra");
+            this.Shift("Extra", -2);
             Assert.Equal(TimeSpan.FromSeconds(-2), this.host.Screen<SubVideoScreen>("Extra").TimeOffset);
 
             var saved = Ui.Temp("edited.oxm");
@@ -261,9 +256,15 @@ namespace MultiLang.Tests
             Assert.True(shown);
         }
 
+        /// <summary>
+        /// Makes a new project from main.mp4, on a view model made the first time.
+        /// </summary>
         MainViewModel NewProject()
         {
-            this.viewModel = new MainViewModel(this.host.Container, true);
+            if (this.viewModel == null)
+            {
+                this.viewModel = new MainViewModel(this.host.Container, true);
+            }
             Ui.Answer<AddScreenForm>(f => Ui.Fill(f, Ui.Url("main.mp4"), "Main"));
             this.viewModel.CreateNewCommand.Execute();
             return this.viewModel;
@@ -300,8 +301,7 @@ namespace MultiLang.Tests
             viewModel.MuteCommand.Execute();
             Assert.Equal(0, main.Volume, 4);
             // A new project's graph takes the volume and the mute the control bar holds.
-            Ui.Answer<AddScreenForm>(f => Ui.Fill(f, Ui.Url("main.mp4"), "Main"));
-            viewModel.CreateNewCommand.Execute();
+            this.NewProject();
             Assert.Equal(0, main.Volume, 4);
             viewModel.MuteCommand.Execute();
             Assert.Equal(0.5, main.Volume, 2);
