@@ -48,8 +48,13 @@ namespace MultiLang.Tests
         [Fact]
         public void ResizingTheContainerScalesItsPanels()
         {
+            this.host.Container.Drag(new Point(200, 175), new Point(200, 175));
             this.host.Form.ClientSize = new Size(400, 300);
             Assert.Equal(new Rectangle(50, 50, 100, 75), this.panel.Bounds);
+
+            // The panel, still picked, is dragged on from where the resize put it.
+            this.host.Container.Drag(new Point(100, 87), new Point(110, 97));
+            Assert.Equal(new Rectangle(60, 60, 100, 75), this.panel.Bounds);
         }
     }
 }

@@ -146,8 +146,7 @@ namespace MultiLang
             foreach (var activeScreen in activeScreens)
             {
                 var screen = activeScreen.Screen;
-                // The new bounds become the base for the next drag. Without this the next drag
-                // would start from the bounds recorded at the earlier press.
+                // The new bounds become the base for the next drag.
                 activeScreen.OriginalSize = screen.Size;
                 activeScreen.OriginalLocation = screen.Location;
             }
@@ -254,6 +253,14 @@ namespace MultiLang
         /// <param name="mouseLocation">マウスのカーソル位置</param>
         void ActivateScreen(Point mouseLocation)
         {
+            // アクティブになっているスクリーンの今のサイズと位置を立ち上げ時のサイズと位置にする
+            // (コンテナのサイズの変更や初期配置に戻す操作でも動くため)
+            foreach (var activeScreen in activeScreens)
+            {
+                activeScreen.OriginalSize = activeScreen.Screen.Size;
+                activeScreen.OriginalLocation = activeScreen.Screen.Location;
+            }
+
             // コントロールキーが押されていない場合
             if (!IsPressedControlKey)
             {
@@ -301,8 +308,9 @@ namespace MultiLang
                 }
             }
 
-            // 立ち上げ時のマウスの位置をクリアする
+            // 立ち上げ時のマウスの位置とカーソル位置をクリアする
             originalMouseLocation = Point.Empty;
+            cursorPosition = CursorPosition.None;
         }
 
         /// <summary>
