@@ -60,11 +60,18 @@ namespace MultiLang.Tests
         public void OpenKeepsTimedPagesAndShowsTheOneUnderTheOffsetPosition()
         {
             var screen = new SubtitleScreen { Size = new Size(320, 60) };
+            screen.CurrentPosition = TimeSpan.FromSeconds(0.5);
+            Assert.Null(Ui.PageText(screen));
+            // Hidden, it has no window yet, so a fault of the resize below reaches this test.
+            screen.Visible = false;
             screen.Open(Ui.Data("subtitles.xml"), Ui.Url("subtitles.xml"), TimeSpan.Zero);
             var pages = (IList)typeof(SubtitleScreen).GetField("pages", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(screen);
 
-            // Of six entries, no text, an unreadable end and no length are dropped.
-            Assert.Equal(3, pages.Count);
+            // Of eight entries, no text, an unreadable end, no end and no length are dropped.
+            Assert.Equal(4, pages.Count);
+            // The font size is fitted to every page, one that starts with an empty line as well.
+            screen.Size = new Size(300, 60);
+            screen.Visible = true;
             screen.CurrentPosition = TimeSpan.FromSeconds(0.5);
             Assert.Equal("one", Ui.PageText(screen));
             screen.CurrentPosition = TimeSpan.FromSeconds(1);
@@ -76,6 +83,8 @@ namespace MultiLang.Tests
             screen.OffsettedCurrentPosition = TimeSpan.FromSeconds(6.5);
             Assert.Equal(TimeSpan.FromSeconds(3.5), screen.CurrentPosition);
             Assert.Equal("four", Ui.PageText(screen));
+            // A page whose first line is empty draws too.
+            screen.CurrentPosition = TimeSpan.FromSeconds(5.5);
         }
     }
 }

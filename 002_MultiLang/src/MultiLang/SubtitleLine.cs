@@ -36,18 +36,18 @@ namespace MultiLang
 
         public void Draw(Graphics graphics, FontFamily fontFamily, float fontSize, PointF point, bool isTopLine)
         {
-            // The top line is pushed down by the tallest ruby text so the ruby fits above it; Max
-            // throws on a line with no inlines.
+            // The top line is pushed down by the tallest ruby text, drawn at half size, so the ruby
+            // fits above it; a line with no inlines isn't pushed.
             if (isTopLine)
             {
-                point.Y += this.Inlines.Max((inline) =>
+                point.Y += this.Inlines.DefaultIfEmpty().Max((inline) =>
                 {
                     var rubySpan = inline as SubtitleRubySpan;
                     if (rubySpan == null)
                     {
                         return 0f;
                     }
-                    return rubySpan.MeasureRubySize(graphics, fontFamily, fontSize).Height;
+                    return rubySpan.MeasureRubySize(graphics, fontFamily, fontSize / 2).Height;
                 });
             }
 

@@ -60,10 +60,10 @@ namespace MultiLang
         /// <returns>描画に必要なサイズ (横はピクセル単位の幅、縦はフォント毎の領域の高さ)</returns>
         public override SizeF MeasureSize(Graphics graphics, FontFamily fontFamily, float fontSize)
         {
-            // The full height is the main text height plus the height of the ruby line. The width
-            // is the main text width only.
+            // The full height is the main text height plus the height of the ruby line, drawn at
+            // half size. The width is the main text width only.
             SizeF size = MeasureMainSize(graphics, fontFamily, fontSize);
-            size.Height += MeasureRubySize(graphics, fontFamily, fontSize).Height;
+            size.Height += MeasureRubySize(graphics, fontFamily, fontSize / 2).Height;
             return size;
         }
 

@@ -35,9 +35,9 @@ namespace MultiLang
 
             foreach (var item in q)
             {
-                string text = item.Element("Text").Value;
+                string text = (string)item.Element("Text");
                 double start, end;
-                if (!String.IsNullOrEmpty(text) && double.TryParse(item.Element("Start").Value, out start) && double.TryParse(item.Element("End").Value, out end) && start < end)
+                if (!String.IsNullOrEmpty(text) && double.TryParse((string)item.Element("Start"), out start) && double.TryParse((string)item.Element("End"), out end) && start < end)
                 {
                     SubtitlePage page = new SubtitlePage(text, TimeSpan.FromSeconds(start), TimeSpan.FromSeconds(end));
                     pages.Add(page);
@@ -94,7 +94,7 @@ namespace MultiLang
             }
         }
 
-        List<SubtitlePage> pages;
+        List<SubtitlePage> pages = new List<SubtitlePage>();
         SubtitlePage viewingPage;
         /// <summary>
         /// Redraws only when the page under CurrentPosition changes, so a call every tick costs one
@@ -145,8 +145,9 @@ namespace MultiLang
             if (pages == null || pages.Count == 0) return;
 
             // A line whose inlines include ruby with children counts 1.5 lines, making room for
-            // the ruby text; the page with the largest sum sets the first guess.
-            var maxLineCount = pages.Max(page => page.Lines.Sum(line=> line.Inlines.Max(inline=> (inline as SubtitleRubySpan) != null && ((SubtitleRubySpan) inline).RubyChildren.Count > 0 ? 1.5f : 1f)));
+            // the ruby text, and an empty line counts 1; the page with the largest sum sets the
+            // first guess.
+            var maxLineCount = pages.Max(page => page.Lines.Sum(line=> line.Inlines.DefaultIfEmpty().Max(inline=> (inline as SubtitleRubySpan) != null && ((SubtitleRubySpan) inline).RubyChildren.Count > 0 ? 1.5f : 1f)));
 
             float fontSize = this.Height * 0.9f / maxLineCount;
             SizeF maxSizeF = SizeF.Empty;
