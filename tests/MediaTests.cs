@@ -291,6 +291,20 @@ namespace MultiLang.Tests
         }
 
         [Fact]
+        public void DraggingTheSeekSliderPausesPlaybackSeeksAndPlaysOn()
+        {
+            var viewModel = this.NewProject();
+            viewModel.PlayCommand.Execute();
+
+            viewModel.IsDraggingSeekSlider = true;
+            Assert.False(viewModel.IsPlaying);
+            viewModel.SeekSliderCurrentPosition = TimeSpan.FromSeconds(2);
+            Assert.Equal(TimeSpan.FromSeconds(2), this.host.Screen<MainVideoScreen>("Main").CurrentPosition);
+            viewModel.IsDraggingSeekSlider = false;
+            Assert.True(viewModel.IsPlaying);
+        }
+
+        [Fact]
         public void VolumeAndMuteReachTheMainVideo()
         {
             var viewModel = this.NewProject();

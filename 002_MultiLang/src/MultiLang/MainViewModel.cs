@@ -277,6 +277,7 @@ namespace MultiLang
                         if (this.IsPlaying)
                         {
                             this.isPausedForDragging = true;
+                            this.model.Pause();
                         }
                     }
                     else
@@ -284,6 +285,7 @@ namespace MultiLang
                         if (this.isPausedForDragging)
                         {
                             this.isPausedForDragging = false;
+                            this.model.Play();
                         }
                     }
                     break;
