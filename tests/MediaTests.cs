@@ -209,6 +209,16 @@ namespace MultiLang.Tests
             this.model.InitializeLayout();
             Assert.Equal(new Point(0, 0), this.host.Panel("Main").Location);
             Assert.True(this.model.ScreenVisibles["Subtitle"]);
+
+            // A new project saves its videos before its subtitles, whatever order they came in.
+            this.model.CreateNew(Ui.Url("main.mp4"), "Main");
+            this.model.AddSubtitle(Ui.Url("subtitles.xml"), "Subtitle");
+            this.model.AddVideo(Ui.Url("sub.mp4"), "Video");
+            this.host.Panel("Subtitle").Location = new Point(30, 40);
+            var saved = Ui.Temp("reordered.oxm");
+            this.model.SaveOxm(saved);
+            this.model.OpenOxm(saved, true);
+            Assert.Equal(new Point(30, 40), this.host.Panel("Subtitle").Location);
         }
 
         [Fact]

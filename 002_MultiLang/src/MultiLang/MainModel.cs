@@ -20,6 +20,8 @@ namespace MultiLang
     string openedFileName;
     Size nativeContainerSize;
     XDocument setting;
+    // The number each panel has in the file SaveOxm last wrote, which OpenOxm gives it again.
+    Dictionary<ScreenBounds, int> savedIndexes = new Dictionary<ScreenBounds, int>();
     System.Windows.Forms.Timer sleepPreventTimer;
     static string appDataDirectoryName = System.IO.Path.Combine(
       Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "QUADENO");
@@ -109,12 +111,17 @@ namespace MultiLang
           new XAttribute("ContainerSize", layoutContainerSize));
         foreach (ScreenBounds s in screensContainer.Screens)
         {
+          int index;
+          if (!savedIndexes.TryGetValue(s, out index))
+          {
+            index = s.Index;
+          }
           string rect = s.Left.ToString() + ","
            + s.Top.ToString() + ","
            + s.Width.ToString() + ","
            + s.Height.ToString();
           layout.Add(new XElement("Screen",
-            new XAttribute("Index", s.Index.ToString()),
+            new XAttribute("Index", index.ToString()),
             new XAttribute("IsVisible", s.Visible.ToString()),
             new XAttribute("Rect", rect)));
         }
@@ -138,6 +145,7 @@ namespace MultiLang
         // Once its layout is saved the model holds no project, so a second Dispose saves nothing.
         this.openedFileName = null;
       }
+      savedIndexes.Clear();
       mainVideoScreen.Stop();
       mainVideoScreen.Close();
       if (this.subVideoScreens != null)
@@ -509,6 +517,7 @@ namespace MultiLang
           new XAttribute("Url", mainVideoScreen.OpenedUrl),
           new XAttribute("IsVisible", b.Visible.ToString()),
           new XAttribute("Rect", rect));
+        savedIndexes[b] = boundsElements.Count;
         boundsElements.Add(element);
       }
       foreach (SubVideoScreen s in subVideoScreens)
@@ -529,6 +538,7 @@ namespace MultiLang
           new XAttribute("IsVisible", b.Visible.ToString()),
           new XAttribute("Rect", rect),
           new XAttribute("Offset", offset));
+        savedIndexes[b] = boundsElements.Count;
         boundsElements.Add(element);
       }
       foreach (SubtitleScreen s in subtitleScreens)
@@ -546,6 +556,7 @@ namespace MultiLang
           new XAttribute("IsVisible", b.Visible.ToString()),
           new XAttribute("Rect", rect),
           new XAttribute("Offset", offset));
+        savedIndexes[b] = boundsElements.Count;
         boundsElements.Add(element);
       }
 
