@@ -226,12 +226,16 @@ namespace MultiLang.Tests
         {
             var model = this.Open("edit.oxm");
             model.RemoveScreen("Subtitle");
-            Ui.Answer<CaptionForm>(f =>
+            // A caption that another screen has is not taken.
+            foreach (var caption in new[] { "Main", "Extra" })
             {
-                Ui.Find<TextBox>(f, "captionTextBox").Text = "Extra";
-                Ui.Find<Button>(f, "okButton").PerformClick();
-            });
-            model.ChangeCaption("Video");
+                Ui.Answer<CaptionForm>(f =>
+                {
+                    Ui.Find<TextBox>(f, "captionTextBox").Text = caption;
+                    Ui.Find<Button>(f, "okButton").PerformClick();
+                });
+                model.ChangeCaption("Video");
+            }
             this.Shift("Extra", -2);
             Assert.Equal(TimeSpan.FromSeconds(-2), this.host.Screen<SubVideoScreen>("Extra").TimeOffset);
 

@@ -452,7 +452,8 @@ namespace MultiLang
         .Where(b => b.Caption == oldCaption).FirstOrDefault();
       using (CaptionForm f = new CaptionForm(oldCaption))
       {
-        if (f.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+        // Captions are the screens' keys, so one that a screen has already is not taken.
+        if (f.ShowDialog() == System.Windows.Forms.DialogResult.OK && !ScreenCaptions.Contains(f.NewCaption))
         {
           // Assumes the caption passed in belongs to an existing panel. If none matches,
           // changeScreen is null here.
