@@ -281,7 +281,7 @@ namespace MultiLang
     {
       // The new panel's number is one past the highest existing Index and doubles as its temp file
       // name. Max throws on an empty sequence, so a main video must already be loaded.
-      int carrent = screensContainer.Screens.Max(b => b.Index) + 1;
+      int index = screensContainer.Screens.Max(b => b.Index) + 1;
 
       if (!Directory.Exists(appDataDirectoryName))
       {
@@ -295,11 +295,11 @@ namespace MultiLang
       }
 
       // インターネット上のファイルをダウンロード
-      // ファイル名はcarrent
+      // ファイル名はindex
       var urlList = new List<Uri>{
         new Uri(url)
       };
-      DownloadProgressForm f = new DownloadProgressForm(urlList, tmpDirectoryName, carrent);
+      DownloadProgressForm f = new DownloadProgressForm(urlList, tmpDirectoryName, index);
       System.Windows.Forms.DialogResult result;
       using (f)
       {
@@ -314,7 +314,7 @@ namespace MultiLang
 
       // サブビデオ開く
       SubVideoScreen subVideoScreen = new SubVideoScreen();
-      string filePath = Path.Combine(tmpDirectoryName, carrent.ToString());
+      string filePath = Path.Combine(tmpDirectoryName, index.ToString());
       subVideoScreen.Open(filePath, url, TimeSpan.Zero);
       subVideoScreen.KeyDown += screen_KeyDown;
 
@@ -327,7 +327,7 @@ namespace MultiLang
         (screensContainer.Height - (subVideoSize.Height + ScreenBounds.GripWidth)) / 2,
         subVideoSize.Width + ScreenBounds.GripWidth,
         subVideoSize.Height + ScreenBounds.GripWidth);  // オリジナルの大きさ
-      ScreenBounds subVideoBounds = new ScreenBounds(subVideoScreen, carrent, caption, true, rect);
+      ScreenBounds subVideoBounds = new ScreenBounds(subVideoScreen, index, caption, true, rect);
       subVideoBounds.Location = rect.Location;      // 表示上の都合
       subVideoBounds.Size = rect.Size;              // 表示上の都合
 
@@ -346,7 +346,7 @@ namespace MultiLang
 
     public void AddSubtitle(string url, string caption)
     {
-      int carrent = screensContainer.Screens.Max(b => b.Index) + 1;
+      int index = screensContainer.Screens.Max(b => b.Index) + 1;
 
       if (!Directory.Exists(appDataDirectoryName))
       {
@@ -360,11 +360,11 @@ namespace MultiLang
       }
 
       // インターネット上のファイルをダウンロード
-      // ファイル名はcarrent
+      // ファイル名はindex
       var urlList = new List<Uri>{
         new Uri(url)
       };
-      DownloadProgressForm f = new DownloadProgressForm(urlList, tmpDirectoryName, carrent);
+      DownloadProgressForm f = new DownloadProgressForm(urlList, tmpDirectoryName, index);
       System.Windows.Forms.DialogResult result;
       using (f)
       {
@@ -379,7 +379,7 @@ namespace MultiLang
 
       // サブタイトル開く
       SubtitleScreen subtitleScreen = new SubtitleScreen();
-      string filePath = Path.Combine(tmpDirectoryName, carrent.ToString());
+      string filePath = Path.Combine(tmpDirectoryName, index.ToString());
       subtitleScreen.Open(filePath, url, TimeSpan.Zero);
       subtitleScreen.KeyDown += screen_KeyDown;
 
@@ -395,7 +395,7 @@ namespace MultiLang
         (screensContainer.Height - mainVideoWidth * 3 / 16) / 2,
         mainVideoWidth,
         mainVideoWidth * 3 / 16);  // オリジナルの大きさ
-      ScreenBounds subtitleBounds = new ScreenBounds(subtitleScreen, carrent, caption, true, rect);
+      ScreenBounds subtitleBounds = new ScreenBounds(subtitleScreen, index, caption, true, rect);
       subtitleBounds.Location = rect.Location;      // 表示上の都合
       subtitleBounds.Size = rect.Size;              // 表示上の都合
 
