@@ -437,14 +437,14 @@ namespace MultiLang
         void UpdateCursor(Point mouseLocation)
         {
             // 何かのスクリーンの当たり判定に接触しているかどうかを記憶する
-            bool isPointin = false;
+            bool isPointIn = false;
 
             // マウスのカーソルの種類を更新する
             CursorPosition cursorPosition;
             foreach (var screen in ScreensOrderByZ)
             {
                 // カーソルの位置がいずれかのスクリーンの当たり判定の内側の場合
-                if (!isPointin && screen.Visible)
+                if (!isPointIn && screen.Visible)
                 {
                     // 接地しているかどうかを検証する。
                     if (screen.Bounds.Contains(mouseLocation))
@@ -503,7 +503,7 @@ namespace MultiLang
                         }
 
                         // 接地しているスクリーンであることを記憶する
-                        isPointin = true;
+                        isPointIn = true;
 
                         // マウスのカーソルがスクリーンの範囲内であることを記憶する
                         screen.IsMouseOver = true;
@@ -518,7 +518,7 @@ namespace MultiLang
             }
 
             // スクリーンがいずれも接地していない場合はマウスのカーソルを標準に戻す
-            if (!isPointin)
+            if (!isPointIn)
             {
                 Cursor = Cursors.Arrow;
                 toolTip.Hide(this);
