@@ -83,8 +83,8 @@ namespace MultiLang
     private void SetTaggedText(string taggedText)
     {
       var lnRegex = new Regex(@"\\N");
-      var legatoSpaceRegex = new Regex(@"\\D");
-      var nbspRegex = new Regex(@"\\,");
+      var dashRegex = new Regex(@"\\D");
+      var commaRegex = new Regex(@"\\,");
       var backSlashRegex = new Regex(@"\\\\");
       var fontItalicRegex = new Regex(@"\{\\i(0|1)\}");
       var fontColorRegex = new Regex(@"\{\\c(0x[0-9A-Fa-f]+|\-?[0-9]+)\}");
@@ -99,7 +99,7 @@ namespace MultiLang
       var fontColor = -1;
       var ruby = 0;
       var index = 0;
-      var inlineFadeIn = new Action(() =>
+      var flushText = new Action(() =>
         {
           if (!string.IsNullOrEmpty(text.Text))
           {
@@ -122,8 +122,8 @@ namespace MultiLang
       while (index < taggedText.Length)
       {
         var lnMatch = lnRegex.Match(taggedText, index);
-        var legatoSpaceMatch = legatoSpaceRegex.Match(taggedText, index);
-        var nbspMatch = nbspRegex.Match(taggedText, index);
+        var dashMatch = dashRegex.Match(taggedText, index);
+        var commaMatch = commaRegex.Match(taggedText, index);
         var backSlashMatch = backSlashRegex.Match(taggedText, index);
         var fontItalicMatch = fontItalicRegex.Match(taggedText, index);
         var fontColorMatch = fontColorRegex.Match(taggedText, index);
@@ -132,7 +132,7 @@ namespace MultiLang
 
         if (lnMatch.Success && lnMatch.Index == index)
         {
-          inlineFadeIn();
+          flushText();
           switch (ruby)
           {
             case 1:
@@ -161,18 +161,18 @@ namespace MultiLang
           line = new SubtitleLine();
           index += lnMatch.Length;
         }
-        else if (legatoSpaceMatch.Success && legatoSpaceMatch.Index == index)
+        else if (dashMatch.Success && dashMatch.Index == index)
         {
-          inlineFadeIn();
+          flushText();
           text.Text = "―";
           text.Scale = new SizeF(text.Scale.Width * 1.5f, text.Scale.Height);
-          inlineFadeIn();
-          index += legatoSpaceMatch.Length;
+          flushText();
+          index += dashMatch.Length;
         }
-        else if (nbspMatch.Success && nbspMatch.Index == index)
+        else if (commaMatch.Success && commaMatch.Index == index)
         {
           text.Text += ",";
-          index += nbspMatch.Length;
+          index += commaMatch.Length;
         }
         else if (backSlashMatch.Success && backSlashMatch.Index == index)
         {
@@ -181,14 +181,14 @@ namespace MultiLang
         }
         else if (fontItalicMatch.Success && fontItalicMatch.Index == index)
         {
-          inlineFadeIn();
+          flushText();
           fontItalic = int.Parse(fontItalicMatch.Groups[1].Value);
           text.IsItalic = fontItalic > 0;
           index += fontItalicMatch.Length;
         }
         else if (fontColorMatch.Success && fontColorMatch.Index == index)
         {
-          inlineFadeIn();
+          flushText();
           if (!int.TryParse(fontColorMatch.Groups[1].Value, out fontColor))
           {
             fontColor = int.Parse(fontColorMatch.Groups[1].Value.Substring(2), System.Globalization.NumberStyles.HexNumber);
@@ -198,7 +198,7 @@ namespace MultiLang
         }
         else if (rubyMatch.Success && rubyMatch.Index == index)
         {
-          inlineFadeIn();
+          flushText();
           ruby = int.Parse(rubyMatch.Groups[1].Value);
           text.IsRuby = ruby == 2;
           switch (ruby)
@@ -240,7 +240,7 @@ namespace MultiLang
           index++;
         }
       }
-      inlineFadeIn();
+      flushText();
 
       if (rubySpan.MainChildren.Count > 0)
       {
