@@ -275,7 +275,7 @@ namespace MultiLang
                     // Height times the aspect width is worked out in int before the conversion to
                     // double, so very large values can overflow.
                     width = (int)((double)(height * aspectRatioSize.Width) / aspectRatioSize.Height);
-                    windowRect.left = (int)((this.Width - width) / 2);
+                    windowRect.left = (this.Width - width) / 2;
                     windowRect.top = 0;
                 }
                 else
@@ -283,7 +283,7 @@ namespace MultiLang
                     width = this.Width;
                     height = (int)((double)(width * aspectRatioSize.Height) / aspectRatioSize.Width);
                     windowRect.left = 0;
-                    windowRect.top = (int)((this.Height - height) / 2);
+                    windowRect.top = (this.Height - height) / 2;
                 }
                 windowRect.right = windowRect.left + width;
                 windowRect.bottom = windowRect.top + height;
