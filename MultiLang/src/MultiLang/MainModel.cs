@@ -135,7 +135,7 @@ namespace MultiLang
         }
         else
         {
-          var settingLayouts = setting.Descendants("Layouts").Select(e => e).FirstOrDefault();
+          var settingLayouts = setting.Descendants("Layouts").FirstOrDefault();
           if (settingLayouts != null)
           {
             settingLayouts.AddFirst(layout);
@@ -561,10 +561,8 @@ namespace MultiLang
         boundsElements.Add(element);
       }
 
-      string x = screensContainer.Width.ToString();
-      string c = ",";
-      string y = screensContainer.Height.ToString();
-      string containerSize = x + c + y;
+      string containerSize = screensContainer.Width.ToString() + ","
+        + screensContainer.Height.ToString();
 
       // NativeContainerSize records the container size at save time. OpenOxm divides by it to
       // scale default rectangles onto a container of a different size.
@@ -601,7 +599,7 @@ namespace MultiLang
         xDoc = Cryptograph.Decrypt(fileName);
 
       }
-      XElement oxm = xDoc.Descendants("Oxm").Select(e => e).FirstOrDefault();
+      XElement oxm = xDoc.Descendants("Oxm").FirstOrDefault();
       SizeConverter sizeConverter = new SizeConverter();
       RectangleConverter rectangleConverter = new RectangleConverter();
       this.nativeContainerSize = (Size)sizeConverter.ConvertFromString(oxm.Attribute("NativeContainerSize").Value);
@@ -622,17 +620,17 @@ namespace MultiLang
 
       var urlList = new List<Uri>();
 
-      var mainVideo = oxm.Elements("MainVideo").Select(e => e).FirstOrDefault();
+      var mainVideo = oxm.Elements("MainVideo").FirstOrDefault();
       if (mainVideo != null)
       {
         urlList.Add(new Uri(mainVideo.Attribute("Url").Value));
       }
-      var videos = oxm.Elements("Video").Select(e => e);
+      var videos = oxm.Elements("Video");
       foreach (XElement v in videos)
       {
         urlList.Add(new Uri(v.Attribute("Url").Value));
       }
-      var subtitles = oxm.Elements("Subtitle").Select(e => e);
+      var subtitles = oxm.Elements("Subtitle");
       foreach (XElement s in subtitles)
       {
         urlList.Add(new Uri(s.Attribute("Url").Value));
@@ -655,7 +653,7 @@ namespace MultiLang
 
       // ここでダウンロード終わり
 
-      var mainVideoElement = oxm.Elements("MainVideo").Select(e => e).FirstOrDefault();
+      var mainVideoElement = oxm.Elements("MainVideo").FirstOrDefault();
       if (mainVideoElement != null)
       {
         {
@@ -686,7 +684,7 @@ namespace MultiLang
         // Starts at 1 because the main video already took file "0". Each later file name must
         // match its position in urlList above.
         int screenIndex = 1;
-        var videoElements = oxm.Elements("Video").Select(e => e);
+        var videoElements = oxm.Elements("Video");
         foreach (XElement videoElement in videoElements)
         {
           SubVideoScreen subVideoScreen = new SubVideoScreen();
@@ -723,7 +721,7 @@ namespace MultiLang
           screenIndex++;
         }
 
-        var subtitleElements = oxm.Elements("Subtitle").Select(e => e);
+        var subtitleElements = oxm.Elements("Subtitle");
         foreach (XElement subtitleElement in subtitleElements)
         {
           SubtitleScreen subtitleScreen = new SubtitleScreen();
@@ -759,7 +757,7 @@ namespace MultiLang
           screenIndex++;
         }
       }
-      var layouts = this.setting.Descendants("Layout").Select(e => e);
+      var layouts = this.setting.Descendants("Layout");
       var layout = layouts.Where(e => e.Attribute("FileName").Value == fileName).FirstOrDefault();
 
       if (useLastLayout && layout != null)
@@ -779,7 +777,7 @@ namespace MultiLang
         }
 
         var screens = screensContainer.Screens;
-        var screenElements = layout.Elements("Screen").Select(e => e);
+        var screenElements = layout.Elements("Screen");
         foreach (XElement screenElement in screenElements)
         {
           var screenIndex = int.Parse(screenElement.Attribute("Index").Value);

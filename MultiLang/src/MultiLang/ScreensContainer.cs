@@ -319,9 +319,6 @@ namespace MultiLang
         /// <param name="mouseLocation">マウスのカーソル位置</param>
         void ModifyScreen(Point mouseLocation)
         {
-            // アクティブになっているスクリーンを取得する
-            List<ActiveScreen> activeScreens = ActiveScreens;
-
             // アクティブになっているスクリーンの記録が存在しない場合は何もしない
             if (activeScreens.Count <= 0)
             {

@@ -30,10 +30,7 @@ namespace MultiLang
             this.pages = new List<SubtitlePage>();
 
             XDocument doc = XDocument.Load(fileName, LoadOptions.PreserveWhitespace);
-            var q = from page in doc.Descendants("SubEvent")
-                    select page;
-
-            foreach (var item in q)
+            foreach (var item in doc.Descendants("SubEvent"))
             {
                 string text = (string)item.Element("Text");
                 double start, end;
