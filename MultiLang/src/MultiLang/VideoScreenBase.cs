@@ -155,9 +155,9 @@ namespace MultiLang
                 }
                 var mediaSeeking = (TorraRex.IMediaSeeking)filterGraphManager;
                 long newCurrentPosition = value.Ticks;
-                long newRightPosition = 0;
+                long newStopPosition = 0;
                 // Only the current position moves. The stop position is left unchanged.
-                mediaSeeking.SetPositions(ref newCurrentPosition, (uint)PositionFlags.Absolute, ref newRightPosition, (uint)PositionFlags.NoChange);
+                mediaSeeking.SetPositions(ref newCurrentPosition, (uint)PositionFlags.Absolute, ref newStopPosition, (uint)PositionFlags.NoChange);
             }
         }
 
