@@ -12,7 +12,7 @@ using Xunit;
 namespace MultiLang.Tests
 {
     /// <summary>
-    /// The player's and the editor's jobs, through MainModel and MainViewModel over a shown
+    /// What the player and the editor do, through MainModel and MainViewModel over a shown
     /// container, with the DirectShow stand-in behind the video screens.
     /// </summary>
     public class MediaTests : IDisposable
